@@ -1,0 +1,80 @@
+using System;
+using System.Text;
+using System.Security.Cryptography;
+using System.Xml.Serialization;
+using System.IO;
+
+namespace snapUpdateGUI {
+    public class Helper {
+
+        public static string ObjectToXMLString<T>(T serializableobject) {
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
+            XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
+            // The empty prefix/namespace pair stops the serializer from writing the xsi and xsd
+            // namespace declarations on the root element.
+            ns.Add("", "");
+
+            StringBuilder builder = new StringBuilder();
+            // A StringWriter reports UTF-16, so the XML declaration says encoding utf-16 whatever
+            // encoding the text is later stored in.
+            using (var stringWriter = new StringWriter(builder)) {
+                xmlSerializer.Serialize(stringWriter, serializableobject, ns);
+            }
+            return builder.ToString();
+        }
+        public static T XMLStringToObject<T>(string serializedXMLstring) {
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
+            using (var stringReader = new StringReader(new StringBuilder(serializedXMLstring).ToString())) {
+                return (T)xmlSerializer.Deserialize(stringReader);
+            }
+        }
+
+        public static string GetAuthData() {
+            try {
+                // Token = 32 hex digits of a GUID ("N" format) + 64 hex digits of SHA-256 over
+                // GUID and machine name, 96 characters in all.
+                Guid new_guid = Guid.NewGuid();
+                string guid_string = new_guid.ToString("N");
+                return guid_string + GetSHA256Hash(guid_string + Environment.MachineName);
+            } catch {
+                return null;
+            }
+        }
+        /// <summary>
+        /// A token checks out only on a machine with the same name; short or null input ends in the
+        /// catch and returns false.
+        /// </summary>
+        public static Boolean CheckAuthData(string auth) {
+            try {
+                string guid_string = auth.Substring(0, 32);
+                string hash = auth.Substring(32, auth.Length - 32);
+                return GetSHA256Hash(guid_string + Environment.MachineName) == hash;
+            } catch {
+                return false;
+            }
+        }
+
+        public static string GetSHA256Hash(string text) {
+            Byte[] hash = null;
+            // Null or whitespace input returns null instead of a hash.
+            if (!String.IsNullOrWhiteSpace(text)) {
+                using (SHA256Cng sha256 = new SHA256Cng()) {
+                    hash = sha256.ComputeHash(Encoding.UTF8.GetBytes(text));
+                }
+                return ByteArrayToString(hash);
+            } else {
+                return null;
+            }
+        }
+
+        public static string ByteArrayToString(byte[] bytes) {
+            StringBuilder hex = new StringBuilder(bytes.Length * 2);
+            foreach (byte b in bytes) {
+                // Lower-case two-digit hex, so the result compares exactly with tokens made by
+                // GetAuthData.
+                hex.AppendFormat("{0:x2}", b);
+            }
+            return hex.ToString();
+        }
+    }
+}
