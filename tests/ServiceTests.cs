@@ -31,6 +31,13 @@ namespace Tests
     {
         public static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../bin"));
 
+        // The tests make and check tokens with the same AuthKey as the programs in bin/.
+        static Run()
+        {
+            Helper.GetAuthKey();
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AuthKey"), Path.Combine(Bin, "AuthKey"), true);
+        }
+
         public static Process Start(string file, string args = "")
         {
             return Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false });
@@ -43,6 +50,13 @@ namespace Tests
                 process.WaitForExit();
                 return process.ExitCode;
             }
+        }
+
+        // 32 hex digits and the SHA-256 of them with the machine name, without the AuthKey.
+        public static string UnkeyedToken()
+        {
+            string guid = Guid.NewGuid().ToString("N");
+            return guid + Helper.GetSHA256Hash(guid + Environment.MachineName);
         }
 
         public static int FreePort()
@@ -65,7 +79,7 @@ namespace Tests
             var services = ServiceModelSectionGroup.GetSectionGroup(ConfigurationManager.OpenExeConfiguration(exe)).Services;
             var address = services.Services["snapUpdateService.UpdateStatus"].Endpoints[0].Address;
 
-            Run.Start("mono-service", $"-l:{lockFile} {exe}").WaitForExit();
+            Run.Start("mono-service", $"-l:{lockFile} -d:{Run.Bin} {exe}").WaitForExit();
             try
             {
                 for (int i = 0; i < 40 && !CanConnect(address); i++)
@@ -78,6 +92,7 @@ namespace Tests
 
                 string bad = Helper.GetAuthData().Substring(1);
                 Assert.False(service.Subscribe(bad));
+                Assert.False(service.Subscribe(Run.UnkeyedToken()));
                 Assert.Null(service.GetStatus(bad));
                 Assert.False(service.Unsubscribe(bad));
 

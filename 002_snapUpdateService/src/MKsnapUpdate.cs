@@ -1,5 +1,6 @@
 using System.ServiceModel;
 using System.ServiceProcess;
+using snapUpdateGUI;
 
 namespace snapUpdateService {
     /// <summary>
@@ -15,6 +16,8 @@ namespace snapUpdateService {
         }
 
         protected override void OnStart(string[] args) {
+            // The service may write beside the programs, so it makes the AuthKey that the GUI reads.
+            Helper.GetAuthKey();
             Host = new ServiceHost(UpdateStatus);
             Host.Open();
         }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 namespace MonitorsU
@@ -12,12 +13,23 @@ namespace MonitorsU
                 string authpart1 = auth.Substring(0, 32);
                 string authpart2 = auth.Substring(32);
 
-                return GetSHA256Hash(authpart1 + Environment.MachineName) == authpart2;
+                return GetAuthHash(authpart1 + Environment.MachineName) == authpart2;
             }
             catch
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// HMAC-SHA-256 keyed with the AuthKey file that the GUI's and the service's Helper make
+        /// beside the programs; without it no token checks out.
+        /// </summary>
+        public static string GetAuthHash(string text)
+        {
+            byte[] key = Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AuthKey")));
+            using (HMACSHA256 hmac = new HMACSHA256(key))
+                return ByteArrayToString(hmac.ComputeHash(Encoding.UTF8.GetBytes(text)));
         }
 
         public static string GetSHA256Hash(string text)

@@ -96,8 +96,8 @@ namespace snapUpdateGUI
             // set state which will (not) open maximized depending on saved user settings
             wnd.WindowState = WindowState.Maximized;
 
-            // The returned task is not awaited, so this line does not pause startup.
-            System.Threading.Tasks.Task.Delay(250);
+            // Pauses startup 250 ms before the window is hidden.
+            Thread.CurrentThread.Join(250);
 
             wnd.Visibility = Visibility.Hidden;
             wnd.BG.Visibility = Visibility.Visible;

@@ -31,27 +31,50 @@ namespace snapUpdateGUI {
 
         public static string GetAuthData() {
             try {
-                // Token = 32 hex digits of a GUID ("N" format) + 64 hex digits of SHA-256 over
-                // GUID and machine name, 96 characters in all.
+                // Token = 32 hex digits of a GUID ("N" format) + 64 hex digits of HMAC-SHA-256 over
+                // GUID and machine name, keyed with GetAuthKey, 96 characters in all.
                 Guid new_guid = Guid.NewGuid();
                 string guid_string = new_guid.ToString("N");
-                return guid_string + GetSHA256Hash(guid_string + Environment.MachineName);
+                return guid_string + GetAuthHash(guid_string + Environment.MachineName);
             } catch {
                 return null;
             }
         }
         /// <summary>
-        /// A token checks out only on a machine with the same name; short or null input ends in the
-        /// catch and returns false.
+        /// A token checks out only on a machine with the same name and the same AuthKey; short or null
+        /// input ends in the catch and returns false.
         /// </summary>
         public static Boolean CheckAuthData(string auth) {
             try {
                 string guid_string = auth.Substring(0, 32);
                 string hash = auth.Substring(32, auth.Length - 32);
-                return GetSHA256Hash(guid_string + Environment.MachineName) == hash;
+                return GetAuthHash(guid_string + Environment.MachineName) == hash;
             } catch {
                 return false;
             }
+        }
+
+        public static string GetAuthHash(string text) {
+            using (HMACSHA256 hmac = new HMACSHA256(GetAuthKey())) {
+                return ByteArrayToString(hmac.ComputeHash(Encoding.UTF8.GetBytes(text)));
+            }
+        }
+
+        /// <summary>
+        /// The installation's secret: 64 random hex digits in the file AuthKey beside the programs,
+        /// made by the first part that needs it and may write there (on Windows the service at its
+        /// start), so only who can read that file makes a token that checks out.
+        /// </summary>
+        public static byte[] GetAuthKey() {
+            string keyfile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AuthKey");
+            if (!File.Exists(keyfile)) {
+                byte[] key = new byte[32];
+                using (RandomNumberGenerator rng = RandomNumberGenerator.Create()) {
+                    rng.GetBytes(key);
+                }
+                File.WriteAllText(keyfile, ByteArrayToString(key));
+            }
+            return Encoding.UTF8.GetBytes(File.ReadAllText(keyfile));
         }
 
         public static string GetSHA256Hash(string text) {
