@@ -10,10 +10,10 @@ namespace MonitorsU
         {
             try
             {
-                string authpart1 = auth.Substring(0, 32);
-                string authpart2 = auth.Substring(32);
+                string guid = auth.Substring(0, 32);
+                string hash = auth.Substring(32);
 
-                return GetAuthHash(authpart1 + Environment.MachineName) == authpart2;
+                return GetAuthHash(guid + Environment.MachineName) == hash;
             }
             catch
             {

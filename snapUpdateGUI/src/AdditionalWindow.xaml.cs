@@ -32,11 +32,11 @@ namespace snapUpdateGUI
 
             if (hwndSource != null)
             {
-                this.RemoveSytemMenuAndHideFromTaskSwitch();
+                this.RemoveSystemMenuAndHideFromTaskSwitch();
             }
         }
 
-        private void RemoveSytemMenuAndHideFromTaskSwitch()
+        private void RemoveSystemMenuAndHideFromTaskSwitch()
         {
             // A tool window is left out of the taskbar and Alt+Tab; removing WS_SYSMENU also drops
             // the caption buttons, so the user gets no close control.

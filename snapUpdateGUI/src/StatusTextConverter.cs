@@ -17,9 +17,9 @@ namespace snapUpdateGUI {
             if (value != null) {
 
                 // A non-null value that is not a Status throws NullReferenceException here.
-                State ret = (value as Status).State;
+                State state = (value as Status).State;
 
-                switch (ret) {
+                switch (state) {
 
                     case State.DOWNLOADING:
                         return "wird heruntergeladen";

@@ -145,7 +145,7 @@ namespace snapUpdateService
         /// </summary>
         public bool Unsubscribe(string auth)
         {
-            bool status = false;
+            bool unsubscribed = false;
             if (Helper.CheckAuthData(auth))
             {
                 var channel = OperationContext.Current.GetCallbackChannel<IClientCallbackService>();
@@ -154,12 +154,12 @@ namespace snapUpdateService
                     if (channel != null && Clients.Contains(channel))   // test channel against null
                     {
                         if (Clients.Remove(channel))
-                            status = true;
+                            unsubscribed = true;
                     }
                 }
             }
 
-            return status;
+            return unsubscribed;
         }
 
         public string GetStatus(string auth)
