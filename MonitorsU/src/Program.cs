@@ -6,8 +6,8 @@ namespace MonitorsU
 {
     class Program
     {
-        readonly static string MyOwnMutexName = Helper.GetSHA256Hash($"{Environment.MachineName}_{Environment.UserName}_{"SyteVik-MonitorsU"}");
-        readonly static string snapUpdateGUIMutexName = Helper.GetSHA256Hash($"{Environment.MachineName}_{Environment.UserName}_{"Example-Vendor-snapUpdateGUI"}");
+        readonly static string MyOwnMutexName = Helper.GetSHA256Hash($"{Environment.MachineName}_{Environment.UserName}_SyteVik-MonitorsU");
+        readonly static string snapUpdateGUIMutexName = Helper.GetSHA256Hash($"{Environment.MachineName}_{Environment.UserName}_Example-Vendor-snapUpdateGUI");
 
         readonly static string BaseDir = AppDomain.CurrentDomain.BaseDirectory;
         readonly static string snapUpdateGUIexe = Path.Combine(BaseDir, "snapUpdateGUI.exe");

@@ -24,7 +24,7 @@ namespace snapUpdateGUI {
         }
         public static T XMLStringToObject<T>(string serializedXMLstring) {
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-            using (var stringReader = new StringReader(new StringBuilder(serializedXMLstring).ToString())) {
+            using (var stringReader = new StringReader(serializedXMLstring)) {
                 return (T)xmlSerializer.Deserialize(stringReader);
             }
         }
@@ -33,8 +33,7 @@ namespace snapUpdateGUI {
             try {
                 // Token = 32 hex digits of a GUID ("N" format) + 64 hex digits of HMAC-SHA-256 over
                 // GUID and machine name, keyed with GetAuthKey, 96 characters in all.
-                Guid new_guid = Guid.NewGuid();
-                string guid_string = new_guid.ToString("N");
+                string guid_string = Guid.NewGuid().ToString("N");
                 return guid_string + GetAuthHash(guid_string + Environment.MachineName);
             } catch {
                 return null;
@@ -47,7 +46,7 @@ namespace snapUpdateGUI {
         public static Boolean CheckAuthData(string auth) {
             try {
                 string guid_string = auth.Substring(0, 32);
-                string hash = auth.Substring(32, auth.Length - 32);
+                string hash = auth.Substring(32);
                 return GetAuthHash(guid_string + Environment.MachineName) == hash;
             } catch {
                 return false;

@@ -36,7 +36,7 @@ namespace snapUpdateGUI {
         public string CurrentVersionXML {
             get {
                 if (CurrentVersion == null) {
-                    return String.Empty; ;
+                    return String.Empty;
                 } else {
                     return CurrentVersion.ToString();
                 }
